@@ -33,7 +33,7 @@ namespace UnitedUI
                 {
                     int iStIdx = m_sRData.IndexOf('$');
                     // Anything before the first '$' is discarded. When there is no '$' at all, the
-                    // text is kept until a '#' arrives.
+                    // text is kept until a '#' arrives, then dropped through that '#'.
                     if (iStIdx > 0)
                     {
                         m_sRData = m_sRData.Substring(iStIdx);
@@ -43,6 +43,11 @@ namespace UnitedUI
                     if (iEdIdx == -1)
                     {
                         break;
+                    }
+                    if (iStIdx == -1)
+                    {
+                        m_sRData = m_sRData.Substring(iEdIdx + 1);
+                        continue;
                     }
                     string strPacket = m_sRData.Substring(iStIdx, iEdIdx + 1);
                     // When a frame restarts before its '#', only the last '$' onward is parsed, so
