@@ -28,7 +28,10 @@ namespace UnitedUI
                 }
                 // Chunks are appended because one packet may span several reads and one read may
                 // hold several packets.
-                m_sRData += DefineIc.RecvDataQue.Dequeue();
+                lock (DefineIc.RecvDataQue)
+                {
+                    m_sRData += DefineIc.RecvDataQue.Dequeue();
+                }
                 while (m_sRData.Length > 0)
                 {
                     int iStIdx = m_sRData.IndexOf('$');
@@ -98,7 +101,10 @@ namespace UnitedUI
                         // valid packet is queued for the UI.
                         if ( (rp.Kind != Packet.Kinds.RegMonTouch && rp.Kind != Packet.Kinds.RegMonPercent))
                         {
-                            DefineIc.RpkQue.Enqueue(rp);
+                            lock (DefineIc.RpkQue)
+                            {
+                                DefineIc.RpkQue.Enqueue(rp);
+                            }
                         }
                     }
                     else

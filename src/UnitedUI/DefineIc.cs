@@ -31,7 +31,7 @@ namespace UnitedUI
         public static RegisterController RegControl { get => m_regControl; }
         /// <summary>
         /// Filled by the reader side and drained by CRecvThread; Queue&lt;T&gt; itself has no
-        /// locking.
+        /// locking, so both sides lock it, as they do RpkQue.
         /// </summary>
         public static volatile Queue<string> m_recvDataQue = new Queue<string>();
         public static Queue<string> RecvDataQue { get => m_recvDataQue; }

@@ -70,7 +70,10 @@ namespace UnitedUI
                 {
                     if (m_port.BytesToRead > 0)
                     {
-                        DefineIc.RecvDataQue.Enqueue(m_port.ReadExisting());
+                        lock (DefineIc.RecvDataQue)
+                        {
+                            DefineIc.RecvDataQue.Enqueue(m_port.ReadExisting());
+                        }
                     }
                     else
                     {
@@ -166,7 +169,11 @@ namespace UnitedUI
             CJigInfo ji = Define.GV.JigInfo;
             while (DefineIc.RpkQue.Count > 0)
             {
-                Packet rp = DefineIc.RpkQue.Dequeue();
+                Packet rp;
+                lock (DefineIc.RpkQue)
+                {
+                    rp = DefineIc.RpkQue.Dequeue();
+                }
                 switch (rp.Kind)
                 {
                     case Packet.Kinds.HwReadRelayStatus:

@@ -20,7 +20,7 @@ namespace MellaRio.Tests
             CRecvThread recv = new CRecvThread();
             Thread worker = new Thread(recv.DoWork);
             worker.Start();
-            while (DefineIc.RecvDataQue.Count > 0)
+            while (DefineIc.RecvDataQue.Count > 0 && worker.IsAlive)
             {
                 Thread.Sleep(5);
             }
