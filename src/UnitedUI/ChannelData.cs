@@ -61,7 +61,7 @@ namespace UnitedUI
         public void ClearPercent()
         {
             m_iDCnt = 0;
-            m_dSumSen = 0; ;
+            m_dSumSen = 0;
             m_dSumRef = 0;
             m_dAvgSen = 0;
             m_dAvgRef = 0;
@@ -100,14 +100,11 @@ namespace UnitedUI
         /// </summary>
         private void Average()
         {
-            double dAvgSen = (double)(m_dSumSen / (double)DefineIc.T_AverageCnt);
-            double dAvgRef = (double)(m_dSumRef / (double)DefineIc.T_AverageCnt);
-
-            m_dAvgSen = dAvgSen;
-            m_dAvgRef = dAvgRef; 
+            m_dAvgSen = m_dSumSen / DefineIc.T_AverageCnt;
+            m_dAvgRef = m_dSumRef / DefineIc.T_AverageCnt;
             if (m_dAvgRef != 0)
             {
-                m_dPercent = ((dAvgRef - dAvgSen) / (double)dAvgRef) * 100;
+                m_dPercent = ((m_dAvgRef - m_dAvgSen) / m_dAvgRef) * 100;
             }
             else
             {
@@ -116,7 +113,7 @@ namespace UnitedUI
 
             // The running sums restart so each average covers a separate block of samples.
             m_iDCnt = 0;
-            m_dSumSen = 0; ;
+            m_dSumSen = 0;
             m_dSumRef = 0;
         }
     }
