@@ -12,7 +12,7 @@ namespace UnitedUI
         /// </summary>
         static Dictionary<string, int> C_DIC_CHANNEL_IDX = new Dictionary<string, int>()
         {
-            {"020000", 20},
+            {"020000", DefineIc.CH_DM1_IDX},
             {"040000", 0},
             {"080000", 1},
             {"100000", 2},
@@ -65,7 +65,7 @@ namespace UnitedUI
                 else 
                 {
                     m_touchLog.HeaderText += string.Format(" CH_{0}", iIdx + 1);
-                    m_detailsLog[iIdx].PrefixFileName = string.Format("DETAILS_CH_{0}", (iIdx + 1).ToString());   
+                    m_detailsLog[iIdx].PrefixFileName = string.Format("DETAILS_CH_{0}", iIdx + 1);   
                 }
             }
         }
@@ -130,28 +130,28 @@ namespace UnitedUI
             {
                 for (int stIdx = 0; stIdx < 3; stIdx++)
                 {
-                    bool[] iBits = new bool[8];
-                    Function.IntToBinArr(Convert.ToInt16(touchStr.Substring(stIdx * 2, 2), 16), iBits);
+                    bool[] bBits = new bool[8];
+                    Function.IntToBinArr(Convert.ToInt16(touchStr.Substring(stIdx * 2, 2), 16), bBits);
 
                     if (stIdx == 0)
                     {
                         for (int eIdx = 0; eIdx < 7; eIdx++)
                         {
-                            m_listChData[0 + eIdx].Touch= iBits[eIdx];
+                            m_listChData[0 + eIdx].Touch= bBits[eIdx];
                         }
                     }
                     else if(stIdx == 1)
                     {
                         for (int eIdx = 0; eIdx < 8; eIdx++)
                         {
-                            m_listChData[7 + eIdx].Touch = iBits[eIdx];
+                            m_listChData[7 + eIdx].Touch = bBits[eIdx];
                         }
                     }
                     else if (stIdx == 2)
                     {
                         for (int eIdx = 0; eIdx < 5; eIdx++)
                         {
-                            m_listChData[15 + eIdx].Touch = iBits[eIdx];
+                            m_listChData[15 + eIdx].Touch = bBits[eIdx];
                         }
                     }
                 }
